@@ -1,0 +1,41 @@
+/*
+ * Moves its object toward the first waypoint in the list at moveSpeed units per second. Once it is
+ * within 0.01 units, the list acts as a queue: the reached point is dropped from the front and,
+ * when loop is set, appended at the back.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PathFollower : MonoBehaviour
+{
+    public float moveSpeed = 1f;
+    public List<Transform> waypoints;
+    private Transform currentWaypoint;
+    public bool loop;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        currentWaypoint = waypoints[0];
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(Vector3.Distance(transform.position, currentWaypoint.position) <= 0.01f)
+        {
+            // Appending before RemoveAt keeps the reached point in the cycle, so a looping path
+            // repeats in order.
+            if(loop)
+            waypoints.Add(currentWaypoint);
+            waypoints.RemoveAt(0);
+            currentWaypoint = waypoints[0];
+        }
+        Move();
+    }
+
+    void Move()
+    {
+        transform.Translate(Vector3.Normalize(currentWaypoint.position - transform.position) * moveSpeed * Time.deltaTime);
+    }
+}
