@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A wall button that broadcasts its activationTag on interaction while isEnabled is set. Disable
 /// and ReEnable toggle that flag; TimedGame uses them to lock its start button during a game.
-/// GetName returns the game object's name.
+/// GetName returns buttonName.
 /// </summary>
 public class WallButton : MonoBehaviour, IInteractable, IActivatable
 {
@@ -22,7 +22,7 @@ public class WallButton : MonoBehaviour, IInteractable, IActivatable
 
     public string GetName()
     {
-        return name;
+        return buttonName;
     }
 
     public string getTag()
