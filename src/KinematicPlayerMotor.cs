@@ -95,10 +95,9 @@ public class KinematicPlayerMotor : MonoBehaviour {
 		if (jumpInput && jumpTrigger && jumps > 0) {
 			jumps--;
 			jumpTrigger = false;
-			// This equals sqrt(2 * g * jumpHeight), so jumpHeight 3 with g 9.81 gives about 7.67
-			// units/s. gravityMultiplier is not applied here, so the peak height is jumpHeight
-			// divided by gravityMultiplier.
-			verticalVelocity = Mathf.Sqrt(jumpHeight * -2 * -Physics.gravity.magnitude);
+			// This equals sqrt(2 * g * gravityMultiplier * jumpHeight), so jumpHeight 3 with g 9.81
+			// and multiplier 1 gives about 7.67 units/s, and the peak is jumpHeight.
+			verticalVelocity = Mathf.Sqrt(jumpHeight * -2 * -Physics.gravity.magnitude * gravityMultiplier);
 		}
 		
 		moveVector = Vector3.zero;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static DemoScene;
 
 public class EventTests : SceneTest
 {
@@ -7,12 +8,11 @@ public class EventTests : SceneTest
     public void ButtonTagReachesListenerWhichTogglesItsTarget()
     {
         var target = Make("Lamp");
-        var button = Add<PlinthButton>("Button");
+        var button = Make("Button").AddComponent<PlinthButton>();
         button.activationTag = "lamp";
-        var listener = Make("Switch", active: false);
+        var listener = Make("Switch");
         listener.AddComponent<ActivationListener>().listeningTag = "lamp";
         listener.AddComponent<ToggleActiveOnActivate>().gameobjectToToggle = target;
-        listener.SetActive(true);
         Host.Frame();
 
         button.Interact(null);

@@ -1,11 +1,13 @@
 using System;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test builds its scene in code on a fresh stand-in scene, and fails if a script threw.
+/// Each test builds its scene in code (with the example's DemoScene parts) on a fresh stand-in
+/// scene, and fails if a script threw.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
@@ -13,24 +15,11 @@ public abstract class SceneTest : IDisposable
 
     public virtual void Dispose() { Assert.Empty(Host.Errors); }
 
-    protected static GameObject Make(string name, Vector3 position = default, Transform parent = null, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.transform.localPosition = position;
-        return go;
-    }
+    protected static void Near(float expected, float actual, float tolerance = 0.05f) =>
+        Assert.InRange(actual, expected - tolerance, expected + tolerance);
 
-    protected static T Add<T>(string name, Vector3 position = default, Transform parent = null) where T : Component =>
-        Make(name, position, parent).AddComponent<T>();
+    protected static InputAction.CallbackContext Input(object value, InputActionPhase phase = InputActionPhase.Performed) =>
+        new InputAction.CallbackContext(value, phase);
 
-    protected static GameObject Box(string name, Vector3 position, Vector3 size, bool trigger = false)
-    {
-        var go = Make(name, position);
-        var box = go.AddComponent<BoxCollider>();
-        box.size = size;
-        box.isTrigger = trigger;
-        return go;
-    }
+    protected static GameObject Floor() => DemoScene.Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
 }
