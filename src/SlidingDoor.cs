@@ -90,14 +90,14 @@ public class SlidingDoor : MonoBehaviour, IListenActivatable
     IEnumerator MoveDoor()
     {
         moving = true;
-        // Lerp starts from wherever the door is now.
-        startingPos = slidingDoor.transform.localPosition;
+        // Lerp starts from wherever the door is now; startingPos stays the closed position.
+        Vector3 fromPos = slidingDoor.transform.localPosition;
         float counter = 0;
         while(Vector3.Distance(slidingDoor.transform.localPosition, newDoorPosition) > 0.01f)
         {
             // Lerp's t is counter / 100 and grows by slideSpeed each frame. At the default 0.1, t
             // reaches 1 after 1000 frames, about 16.7 seconds at 60 fps.
-            slidingDoor.transform.localPosition = Vector3.Lerp(startingPos, newDoorPosition, counter / 100);
+            slidingDoor.transform.localPosition = Vector3.Lerp(fromPos, newDoorPosition, counter / 100);
             counter += slideSpeed;
             yield return null;
         }
