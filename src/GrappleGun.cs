@@ -1,8 +1,8 @@
 /*
  * Fires a physics dart from the muzzle and draws a line between dart and muzzle. A collision
  * freezes the dart and marks the gun stuck. From then on, Update pulls the wielder's
- * FPPlayerController toward the dart whenever the rope is longer than ropeLength. Releasing the
- * trigger destroys the dart and clears both flags.
+ * FPPlayerController toward the dart, by pullSpeed, whenever the rope is longer than ropeLength.
+ * Releasing the trigger destroys the dart and clears both flags.
  */
 using UnityEngine;
 
@@ -91,10 +91,10 @@ public class GrappleGun : MonoBehaviour, IFireable
             ropePullDirection =  (dart.ropeAnchorPoint.position - muzzlePoint.position).normalized;
             if(ropeDistance > ropeLength)
             {
-                // The pull scales with the current speed and the stretch ratio. At speed 10,
+                // The pull scales with pullSpeed and the stretch ratio. At pullSpeed 10,
                 // distance 15, ropeLength 10 and a frame time of 0.02, it adds 10 × 1.5 × 0.02 =
-                // 0.3 toward the anchor. At zero velocity it adds nothing.
-                playerController.velocity += ropePullDirection * playerController.velocity.magnitude * (ropeDistance / ropeLength * Time.deltaTime);
+                // 0.3 toward the anchor.
+                playerController.velocity += ropePullDirection * pullSpeed * (ropeDistance / ropeLength * Time.deltaTime);
             }
         }
     }

@@ -26,6 +26,9 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Transform parent) => Host.Clone(original, parent, false, default, default);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Host.Clone(original, null, true, position, rotation);
 
+        /// <summary>host: the components of a type on every live object.</summary>
+        public static T[] FindObjectsOfType<T>() => Host.objects.Where(o => o.Live).SelectMany(o => o.GetComponents<T>()).ToArray();
+
         /// <summary>Takes effect at the end of the frame, or t seconds of scaled time later.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
