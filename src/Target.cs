@@ -41,9 +41,9 @@ public class Target: MonoBehaviour
                 if(zone.isHit)
                 {
                     // Start has already scaled maxPoints by scoreMultiplier. With maxPoints 100,
-                    // multiplier 2 and 4 zones, maxPoints becomes 200 and each hit adds 2 × 200 /
-                    // 4 = 100, capped at 200.
-                    totalPoints += scoreMultiplier * maxPoints / zones.Count;
+                    // multiplier 2 and 4 zones, maxPoints becomes 200 and each hit adds 200 / 4 =
+                    // 50, capped at 200.
+                    totalPoints += maxPoints / zones.Count;
                     zone.isHit = false;
                 }
             }
