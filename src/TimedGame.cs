@@ -85,9 +85,9 @@ public class TimedGame : MonoBehaviour, IListenActivatable
 
     IEnumerator FlashTimer(int flashes, float flashTime)
     {
-        // The loop runs flashes + 1 times, each pass hidden then shown for flashTime. EndGame's 10
-        // and 0.2 give 11 passes, about 4.4 seconds.
-        for(int i = 0; i <= flashes; i++)
+        // The loop runs flashes times, each pass hidden then shown for flashTime. EndGame's 10
+        // and 0.2 give 10 passes, about 4 seconds.
+        for(int i = 0; i < flashes; i++)
         {
             timerObject.SetActive(false);
             yield return new WaitForSeconds(flashTime);
