@@ -2,7 +2,6 @@ using UnityEngine;
 
 /// <summary>
 /// Spins its object in local space about any mix of X, Y and Z at rotationSpeed degrees per second.
-/// X turns about Vector3.left, so it spins opposite to the positive axis.
 /// </summary>
 public class Rotator : MonoBehaviour
 {
@@ -16,7 +15,7 @@ public class Rotator : MonoBehaviour
     void Update()
     {
         if(rotateX)
-        transform.Rotate(Vector3.left * Time.deltaTime * rotationSpeed);
+        transform.Rotate(Vector3.right * Time.deltaTime * rotationSpeed);
         if(rotateY)
         transform.Rotate(Vector3.up * Time.deltaTime * rotationSpeed);
         if(rotateZ)
