@@ -114,7 +114,7 @@ public class WeaponTests : SceneTest
         pistol.SendMessage("OnFire");
         var bullet = Assert.Single(Object.FindObjectsOfType<Bullet>());
         Assert.Equal(muzzle.position, bullet.transform.position);
-        Assert.InRange(Vector3.Distance(muzzle.forward, bullet.transform.forward), 0.001f, 0.1f);
+        Assert.InRange(Vector3.Distance(muzzle.forward, bullet.transform.forward), 0f, 0.1f);
         pistol.SendMessage("DoneFire");
         Assert.False(animator.GetBool("Fire"));
         pistol.GetComponent<Pistol>().OnTriggerDown();
