@@ -6,25 +6,16 @@ using static DemoScene;
 
 public class ChallengeTests : SceneTest
 {
-    FPPlayerController fp;
-
-    void FPPlayer()
-    {
-        Floor();
-        fp = Player(new Vector3(0, 1, 0));
-        Host.Frame();
-    }
-
     /// <summary>Walks forward for the given time, or until something sends the player back.</summary>
     void Walk(float seconds)
     {
-        fp.inputControls.Player.Movement.Raise(new Vector2(0, 1));
+        input.Movement.Raise(new Vector2(0, 1));
         for (float z = 0, t = 0; t < seconds && fp.transform.position.z >= z; t += 0.02f)
         {
             z = fp.transform.position.z;
             Host.Frame();
         }
-        fp.inputControls.Player.Movement.Raise(Vector2.zero);
+        input.Movement.Raise(Vector2.zero);
     }
 
     [Fact]

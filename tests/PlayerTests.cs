@@ -5,16 +5,7 @@ using static DemoScene;
 
 public class PlayerTests : SceneTest
 {
-    FPPlayerController fp;
-    FPSControls.PlayerActions input => fp.inputControls.Player;
     float height => fp.transform.position.y - 1f;
-
-    void FPPlayer()
-    {
-        Floor();
-        fp = Player(new Vector3(0, 1, 0));
-        Host.Frame();
-    }
 
     [Fact]
     public void FPPlayerWalksAlongItsFacingSprintsAndLooks()

@@ -21,5 +21,16 @@ public abstract class SceneTest : IDisposable
     protected static InputAction.CallbackContext Input(object value, InputActionPhase phase = InputActionPhase.Performed) =>
         new InputAction.CallbackContext(value, phase);
 
+    protected FPPlayerController fp;
+    protected FPSControls.PlayerActions input => fp.inputControls.Player;
+
+    /// <summary>A floor and the FP player standing on it at the origin, after its first frame.</summary>
+    protected void FPPlayer()
+    {
+        Floor();
+        fp = DemoScene.Player(new Vector3(0, 1, 0));
+        Host.Frame();
+    }
+
     protected static GameObject Floor() => DemoScene.Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
 }

@@ -13,16 +13,7 @@ public class WeaponTests : SceneTest
         public void onDamage(float d) => damage += d;
     }
 
-    FPPlayerController fp;
-    FPSControls.PlayerActions input => fp.inputControls.Player;
     FPShooterModule shooter => fp.GetComponent<FPShooterModule>();
-
-    void FPPlayer()
-    {
-        Floor();
-        fp = Player(new Vector3(0, 1, 0));
-        Host.Frame();
-    }
 
     static GameObject GrappleGunPrefab()
     {

@@ -76,8 +76,7 @@ namespace UnityEngine
             return due.Select(d => d.target).ToArray();
         }
 
-        static MonoBehaviour[] Scripts() =>
-            objects.Where(o => o.Live).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+        static MonoBehaviour[] Scripts() => Object.FindObjectsOfType<MonoBehaviour>();
 
         static bool Running(MonoBehaviour b) => b.Alive && b.enabled && b.gameObject.Live;
 

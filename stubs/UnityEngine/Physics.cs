@@ -141,8 +141,9 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++)
                 if (((int)constraints & (2 << i)) != 0) velocity[i] = 0;
             transform.position += velocity * dt;
+            var solids = Physics.Colliders().Where(c => !c.isTrigger).ToArray();
             foreach (var own in GetComponentsInChildren<Collider>().Where(c => !c.isTrigger && c.attachedRigidbody == this))
-                foreach (var solid in Physics.Colliders().Where(c => !c.isTrigger && !Physics.SameBody(own, c)))
+                foreach (var solid in solids.Where(c => !Physics.SameBody(own, c)))
                 {
                     Vector3 push = Physics.PushOut(own, solid);
                     transform.position += push;
@@ -164,7 +165,7 @@ namespace UnityEngine
             touching.Clear();
         }
 
-        internal static IEnumerable<Collider> Colliders() => Host.objects.Where(o => o.Live).SelectMany(o => o.GetComponents<Collider>()).ToArray();
+        internal static IEnumerable<Collider> Colliders() => Object.FindObjectsOfType<Collider>();
 
         static bool Moves(Collider c) => c is CharacterController || c.attachedRigidbody != null;
 
@@ -265,9 +266,9 @@ namespace UnityEngine
         /// <summary>One physics step: rigidbodies move, then contacts that began or ended raise their messages.</summary>
         internal static void Step(float dt)
         {
-            foreach (var rb in Host.objects.Where(o => o.Live).SelectMany(o => o.GetComponents<Rigidbody>()).ToArray())
+            foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
                 rb.Step(dt);
-            var colliders = Colliders().ToArray();
+            var colliders = Object.FindObjectsOfType<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
