@@ -85,8 +85,8 @@ public class Bullet : MonoBehaviour
     Ray ray;
     public void Update()
     {
-        ray = new Ray(transform.position, transform.forward * nextDistance);
         nextDistance = Time.deltaTime * bulletSpeed;
+        ray = new Ray(transform.position, transform.forward * nextDistance);
         rayHits = Physics.RaycastAll(ray.origin, ray.direction, nextDistance, shootableLayers);
         if (rayHits.Length != 0)
         {

@@ -1,7 +1,8 @@
 /*
- * Moves its object toward the first waypoint in the list at moveSpeed units per second. Once it is
- * within 0.01 units, the list acts as a queue: the reached point is dropped from the front and,
- * when loop is set, appended at the back.
+ * Moves its object in world space toward the first waypoint in the list at moveSpeed units per
+ * second, never past it. Once it is within 0.01 units, the list acts as a queue: the reached point
+ * is dropped from the front and, when loop is set, appended at the back. Without loop the object
+ * stops at the last waypoint.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,6 +29,7 @@ public class PathFollower : MonoBehaviour
             // repeats in order.
             if(loop)
             waypoints.Add(currentWaypoint);
+            if(waypoints.Count > 1)
             waypoints.RemoveAt(0);
             currentWaypoint = waypoints[0];
         }
@@ -36,6 +38,6 @@ public class PathFollower : MonoBehaviour
 
     void Move()
     {
-        transform.Translate(Vector3.Normalize(currentWaypoint.position - transform.position) * moveSpeed * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, currentWaypoint.position, moveSpeed * Time.deltaTime);
     }
 }

@@ -18,6 +18,9 @@ public class MotionTests : SceneTest
     public void PathFollowerVisitsTheWaypointsInOrderAndLoops()
     {
         var mover = Path(Make("Platform"), true, new Vector3(2, 0, 0), new Vector3(2, 0, 2));
+        mover.transform.Rotate(new Vector3(0, 90, 0));
+        var once = Path(Make("Lift", new Vector3(0, 0, -6)), false, new Vector3(2, 0, -6), new Vector3(2, 0, -3));
+        once.moveSpeed = 3.5f;
         Host.Run(0.5f);
         Assert.Equal(new Vector3(1, 0, 0), mover.transform.position);
         Host.Run(1f);
@@ -27,6 +30,7 @@ public class MotionTests : SceneTest
         Host.Run(0.5f);
         Assert.Equal(new Vector3(2, 0, 1), mover.transform.position);
         Assert.Equal(2, mover.waypoints.Count);
+        Assert.Equal(new Vector3(2, 0, -3), once.transform.position);
     }
 
     [Fact]

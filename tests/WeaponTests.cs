@@ -139,7 +139,6 @@ public class WeaponTests : SceneTest
         sensor.tag = "Sensor";
         var bullet = FireBullet(50f, 2);
         Host.Frame();
-        Host.Frame();
         Near(2f, bullet.transform.position.z);
         Host.Run(0.2f);
         Assert.True(bullet == null);
@@ -159,6 +158,7 @@ public class WeaponTests : SceneTest
         bullet.transform.position = new Vector3(5, 0, 0);
         Host.Run(0.08f);
         Assert.True(bullet != null);
+        Assert.Equal(new Vector3(5, 0, 8), bullet.transform.position);
         Host.Frame();
         Assert.True(bullet == null);
     }
