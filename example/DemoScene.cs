@@ -27,6 +27,8 @@ public static class DemoScene
         return go;
     }
 
+    public static GameObject Floor() => Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
+
     public static AudioClip Clip(string name) => new AudioClip { name = name };
 
     public static GameObject TextPrefab<T>(string name, string text = "") where T : TMP_Text

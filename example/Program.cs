@@ -12,7 +12,7 @@ public static class Program
     public static void Main()
     {
         Host.Reset();
-        Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
+        Floor();
         var player = Player(new Vector3(0, 1, 0));
         var input = player.inputControls.Player;
         var ui = player.uiCanvas.transform;

@@ -7,24 +7,23 @@ public class EventTests : SceneTest
     [Fact]
     public void LookingAtAnInteractableShowsItsPromptAndInteractReachesIt()
     {
-        Floor();
-        var player = Player(new Vector3(0, 1, 0));
+        FPPlayer();
         var button = Box("Button", new Vector3(0, 1.6f, 5), Vector3.one).AddComponent<WallButton>();
         button.gameObject.layer = LayerMask.NameToLayer("Interactable");
         button.buttonName = "Red Button";
         button.activationTag = "red";
         Box("Far Button", new Vector3(0, 1.6f, -11), Vector3.one).AddComponent<PlinthButton>().gameObject.layer = button.gameObject.layer;
         Host.Run(0.1f);
-        var cursor = player.uiCanvas.transform.Find("Cursor Message(Clone)").GetComponent<TMPro.TextMeshProUGUI>();
+        var cursor = fp.uiCanvas.transform.Find("Cursor Message(Clone)").GetComponent<TMPro.TextMeshProUGUI>();
         Assert.Equal("Press E to push Red Button", cursor.text);
-        player.inputControls.Player.Interact.Raise(1f);
+        input.Interact.Raise(1f);
         Assert.Contains("Activated object with tag: red. But nothing was subscribed!", Host.Log);
 
         Host.Log.Clear();
-        player.inputControls.Player.Look.Raise(new Vector2(180, 0));
+        input.Look.Raise(new Vector2(180, 0));
         Host.Frame();
         Assert.Equal("", cursor.text);
-        player.inputControls.Player.Interact.Raise(1f);
+        input.Interact.Raise(1f);
         Assert.Empty(Host.Log);
     }
 

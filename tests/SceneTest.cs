@@ -27,10 +27,8 @@ public abstract class SceneTest : IDisposable
     /// <summary>A floor and the FP player standing on it at the origin, after its first frame.</summary>
     protected void FPPlayer()
     {
-        Floor();
+        DemoScene.Floor();
         fp = DemoScene.Player(new Vector3(0, 1, 0));
         Host.Frame();
     }
-
-    protected static GameObject Floor() => DemoScene.Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
 }

@@ -40,7 +40,6 @@ public class WeaponTests : SceneTest
         var pistol = PistolPrefab();
         pistol.unaimedAccuracyMultiplier = 3f;
         var item = PistolItem(new Vector3(0, 1.6f, 3), pistol);
-        item.gameObject.layer = LayerMask.NameToLayer("Interactable");
         Host.Frame();
         input.Interact.Raise(1f);
         Host.Frame();
