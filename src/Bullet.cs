@@ -88,13 +88,14 @@ public class Bullet : MonoBehaviour
         nextDistance = Time.deltaTime * bulletSpeed;
         ray = new Ray(transform.position, transform.forward * nextDistance);
         rayHits = Physics.RaycastAll(ray.origin, ray.direction, nextDistance, shootableLayers);
+        System.Array.Sort(rayHits, (a, b) => a.distance.CompareTo(b.distance));
         if (rayHits.Length != 0)
         {
             foreach(RaycastHit hit in rayHits)
             {
                 GameObject hitGameObject = hit.transform.gameObject;
                 Debug.Log(hitGameObject.name);
-                if (hit.transform.gameObject.CompareTag("Sensor"))
+                if (hit.transform.gameObject.CompareTag("Sensor") && penetration > 0)
                 {
                     hit.transform.gameObject.GetComponent<IShootable>().OnShoot(hit.point);
                 }

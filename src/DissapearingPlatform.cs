@@ -44,6 +44,10 @@ public class DissapearingPlatform : MonoBehaviour {
 		}
 	}
 
+	private void OnDisable() {
+		StopAllCoroutines();
+	}
+
 	private void Update() {
 		// For example, ticksPerSecond 2 with transparentTicks 3 hides the platform for about 1.5
 		// s, three ticks half a second apart. The first phase is one tick shorter because SelfTick

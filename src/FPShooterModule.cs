@@ -56,14 +56,24 @@ public class FPShooterModule : MonoBehaviour
         equippedControls = null;
     }
 
+    /// <summary>
+    /// Holds a copy of toEquip, or toEquip itself when it is already in the inventory; the weapon held before is put away
+    /// </summary>
     public void Equip(GameObject toEquip) {
-        if (inventory.Count >= maxInventorySize) {
+        bool carried = inventory.Contains(toEquip);
+        if (inventory.Contains(equipped)) {
+            equipped.SetActive(false);
+        }
+        if (inventory.Count >= maxInventorySize && !carried) {
             Drop();
         }
-        equipped = Instantiate(toEquip, fpPlayerController.playerCamera.transform);
+        equipped = carried ? toEquip : Instantiate(toEquip, fpPlayerController.playerCamera.transform);
+        equipped.SetActive(true);
         equippedControls = equipped.GetComponent<IFireable>();
         equippedControls.OnEquip();
-        inventory.Add(equipped);
+        if (!carried) {
+            inventory.Add(equipped);
+        }
         reticle.GetComponent<RectTransform>().sizeDelta = equippedControls.GetReticleSize();
     }
 
@@ -99,6 +109,8 @@ public class FPShooterModule : MonoBehaviour
         if (equipped != null) {
             inventory.Remove(equipped);
             equippedControls.OnDrop();
+            equipped = null;
+            equippedControls = null;
             reticle.GetComponent<RectTransform>().sizeDelta = new Vector2(20f, 20f);
         }
     }

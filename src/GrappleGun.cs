@@ -106,7 +106,10 @@ public class GrappleGun : MonoBehaviour, IFireable
 
     public void OnDrop()
     {
-        Destroy(dart);
+        if(dart != null)
+        {
+            Destroy(dart.gameObject);
+        }
         Destroy(gameObject);
     }
 

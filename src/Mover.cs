@@ -18,6 +18,6 @@ public class Mover : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        transform.Translate(transform.up * Time.deltaTime * moveSpeed);
+        transform.Translate(Vector3.up * Time.deltaTime * moveSpeed);
     }
 }

@@ -2,7 +2,8 @@
  * Scores a target from its registered StrikeZones. In a frame where active is set, each hit zone
  * adds an equal share of the scaled maximum and is cleared. The running total is then rounded and
  * capped, and a nonzero total plays a pitched hit sound and spawns a damage number in the
- * outline's colour. Points accumulate until ResetPoints is called, and GetPoints reads them.
+ * outline's colour. A second later the target is active again. Points accumulate until ResetPoints
+ * is called, and GetPoints reads them.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +15,7 @@ public class Target: MonoBehaviour
     public float maxPoints;
     public float scoreMultiplier;
     private bool active;
+    private bool toggling;
     public List<StrikeZone> zones;
     private DamageNumberSpawner damageNumberSpawner;
     private Color color;
@@ -58,8 +60,9 @@ public class Target: MonoBehaviour
             }
             active = false;
         }
-        else
+        else if(!toggling)
         {
+            toggling = true;
             StartCoroutine(ToggleInTime(1f));
         }
     }
@@ -89,6 +92,7 @@ public class Target: MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         active = !active;
+        toggling = false;
         yield return null;
     }
 }

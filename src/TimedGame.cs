@@ -54,7 +54,7 @@ public class TimedGame : MonoBehaviour, IListenActivatable
     public void StartGame()
     {
         time = 0;
-        if(timerObject == null)
+        if(timerObject != null)
         {
             Destroy(timerObject);
             timerTextComponent = null;
@@ -112,13 +112,13 @@ public class TimedGame : MonoBehaviour, IListenActivatable
     public void OnActivated(string tag)
     {
         // The !gameActive check stops a repeated start tag from restarting a game that is already
-        // running.
+        // running, and the gameActive check lets only a running game end.
         if(tag == startEventTag && !gameActive)
         {
             StartGame();
         }
 
-        if(tag == endEventTag)
+        if(tag == endEventTag && gameActive)
         {
             EndGame();
         }

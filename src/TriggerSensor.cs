@@ -2,7 +2,7 @@
  * Tracks the objects inside a trigger collider, only those tagged Player when playerOnly is set,
  * and keeps triggered raised while any are tracked. Entering adds the object and sets the flag.
  * Leaving removes it and clears the flag once the list is empty. Update prunes entries whose
- * objects were destroyed, which Unity reports as equal to null.
+ * objects were destroyed, which Unity reports as equal to null, and clears the flag the same way.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,6 +28,10 @@ public class TriggerSensor : MonoBehaviour
             if(otherGameObjects[i] == null)
             {
                 otherGameObjects.RemoveAt(i);
+                if(otherGameObjects.Count <= 0)
+                {
+                    ResetTrigger();
+                }
             }
         }
     }

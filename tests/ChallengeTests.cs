@@ -30,6 +30,7 @@ public class ChallengeTests : SceneTest
         (game.playerUICanvas, game.timerUIPrefab, game.gameArea, game.startButton) = (fp.uiCanvas, TextPrefab<TextMeshProUGUI>("Timer"), area, button);
         (game.startEventTag, game.endEventTag, game.areaLeftSound) = ("go", "stop", Clip("whistle"));
         Host.Frame();
+        CustomEventSystem.BroadcastActivated("stop");
 
         button.Interact(null);
         Host.Run(1.5f);
@@ -41,6 +42,7 @@ public class ChallengeTests : SceneTest
         Assert.False(timer.gameObject.activeSelf);
         Host.Run(0.2f);
         Assert.Equal("1.50", timer.GetComponent<TextMeshProUGUI>().text);
+        CustomEventSystem.BroadcastActivated("stop");
         Host.Run(3.6f);
         Assert.True(timer != null);
         Host.Run(0.2f);
@@ -49,6 +51,7 @@ public class ChallengeTests : SceneTest
 
         button.Interact(null);
         Walk(0.5f);
+        Assert.False(button.isEnabled);
         Host.Run(0.3f);
         Assert.DoesNotContain("Activated object with tag: Left Area. There were subscribers!", Host.Log);
         Host.Run(0.3f);

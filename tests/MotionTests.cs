@@ -96,12 +96,13 @@ public class MotionTests : SceneTest
     public void MoverRisesUntilItsDurationAndDestroyInTimeRemovesItsObject()
     {
         var mover = Make("Popup").AddComponent<Mover>();
+        mover.transform.rotation = Quaternion.Euler(0, 0, 90);
         (mover.moveSpeed, mover.duration) = (2f, 1f);
         var timed = Make("Spark").AddComponent<DestroyInTime>();
         timed.timeTillDestroy = 0.5f;
         Host.Run(0.48f);
         Assert.True(timed != null);
-        Near(0.96f, mover.transform.position.y, 1e-3f);
+        Near(0f, Vector3.Distance(mover.transform.up * 0.96f, mover.transform.position), 1e-3f);
         Host.Run(0.04f);
         Assert.True(timed == null && mover != null);
         Host.Run(0.5f);

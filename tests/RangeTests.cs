@@ -32,7 +32,7 @@ public class RangeTests : SceneTest
         var number = target.transform.Find("Damage Number Spawner").GetComponentInChildren<TextMeshPro>();
         Assert.Equal(("50", Color.red), (number.text, number.color));
         Assert.Equal(0.75f, target.GetComponent<AudioSource>().pitch);
-        Assert.Contains("Playing hit", Host.Log);
+        Assert.Single(Host.Log, "Playing hit");
 
         foreach (var zone in target.zones) zone.OnShoot(Vector3.zero);
         target.zones[1].OnShoot(Vector3.zero);

@@ -60,6 +60,7 @@ public class WeaponTests : SceneTest
         Assert.True(animator.GetBool("Fire") && animator.GetBool("Reload"));
 
         input.Drop.Raise(1f);
+        input.Drop.Raise(1f);
         Host.Frame();
         Assert.Empty(shooter.inventory);
         Assert.True(shooter.equipped == null);
@@ -71,20 +72,20 @@ public class WeaponTests : SceneTest
     public void EquipPastTheLimitDropsTheHeldWeaponAndSwitchingWraps()
     {
         FPPlayer();
-        shooter.maxInventorySize = 3;
+        var grapple = GrappleGunPrefab();
+        shooter.Equip(grapple);
         shooter.Equip(PistolPrefab().gameObject);
-        shooter.Equip(GrappleGunPrefab());
         Host.Frame();
         shooter.NextWeapon();
-        Assert.IsType<Pistol>(shooter.equippedControls);
-        Assert.Equal(3, shooter.inventory.Count);
-        Host.Frame();
-
-        shooter.PreviousWeapon();
         Assert.IsType<GrappleGun>(shooter.equippedControls);
-        Assert.Equal(3, shooter.inventory.Count);
+        shooter.PreviousWeapon();
+        Assert.IsType<Pistol>(shooter.equippedControls);
+        Assert.Equal(2, shooter.inventory.Count);
+        Assert.True(shooter.inventory[1].activeSelf && !shooter.inventory[0].activeSelf);
+
+        shooter.Equip(grapple);
         Host.Frame();
-        Assert.Single(Object.FindObjectsOfType<Pistol>());
+        Assert.Empty(Object.FindObjectsOfType<Pistol>());
         Assert.Single(Object.FindObjectsOfType<PistolItem>());
     }
 
@@ -160,6 +161,15 @@ public class WeaponTests : SceneTest
         Assert.Equal(new Vector3(5, 0, 8), bullet.transform.position);
         Host.Frame();
         Assert.True(bullet == null);
+
+        sensor.transform.position = new Vector3(10, 0, 3.7f);
+        Box("Thin Wall", new Vector3(10, 0, 3.2f), new Vector3(1, 1, 0.2f));
+        var near = Box("Target D", new Vector3(10, 0, 2.6f), Vector3.one).AddComponent<Dummy>();
+        near.tag = "Shootable";
+        bullet = FireBullet(50f, 5);
+        bullet.transform.position = new Vector3(10, 0, 0);
+        Host.Run(0.04f);
+        Assert.Equal((1, 1), (near.shots, sensor.shots));
     }
 
     [Fact]

@@ -137,6 +137,8 @@ namespace UnityEngine
             Host.Step(this, c);
             return c;
         }
+
+        public void StopAllCoroutines() => routines.Clear();
     }
 
     public sealed class Coroutine

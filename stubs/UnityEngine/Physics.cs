@@ -229,6 +229,7 @@ namespace UnityEngine
             return inside || near > far || far <= 1e-6f ? -1 : Math.Max(near, 0);
         }
 
+        /// <summary>Every hit, in no set order, as in Unity.</summary>
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             direction = direction.normalized;
@@ -239,13 +240,13 @@ namespace UnityEngine
                 float d = Enter(c, origin, direction);
                 if (d >= 0 && d <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = d, point = origin + direction * d });
             }
-            return hits.OrderBy(h => h.distance).ToArray();
+            return hits.ToArray();
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             var hits = RaycastAll(origin, direction, maxDistance, layerMask, queryTriggerInteraction);
-            hitInfo = hits.FirstOrDefault();
+            hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
             return hits.Length > 0;
         }
 
