@@ -67,6 +67,12 @@ public class Target: MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        StopAllCoroutines();
+        toggling = false;
+    }
+
     public void RegisterZone(StrikeZone zone)
     {
         zones.Add(zone);

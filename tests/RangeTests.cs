@@ -38,6 +38,11 @@ public class RangeTests : SceneTest
         target.zones[1].OnShoot(Vector3.zero);
         Host.Run(1.1f);
         Assert.Equal(200f, target.GetPoints());
+        target.gameObject.SetActive(false);
+        target.gameObject.SetActive(true);
+        target.zones[0].OnShoot(Vector3.zero);
+        Host.Run(1.1f);
+        Assert.False(target.zones[0].isHit);
 
         target = BuildTarget(null, 3);
         target.scoreMultiplier = 1f;
