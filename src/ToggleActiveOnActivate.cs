@@ -10,8 +10,6 @@ public class ToggleActiveOnActivate : MonoBehaviour, IActivatable
     // Start is called before the first frame update
     void Start()
     {
-        Transform transform = GetComponentInChildren<Transform>();
-        
     }
 
     public void Activate()
