@@ -183,7 +183,7 @@ public class Pistol : MonoBehaviour, IFireable
     {
         rounds--;
         shotSound.Play();
-        spread = ((Vector3)Random.insideUnitCircle) * accuracyMultiplier;
+        spread = Random.insideUnitCircle * accuracyMultiplier;
         spread += muzzleTransform.rotation.eulerAngles;
         lastBullet = Instantiate(pistolBulletPrefab, muzzleTransform.position, Quaternion.Euler(spread));
         lastBullet.GetComponent<Bullet>().Fire(maxRange, bulletSpeed, bulletPenetration, baseDamage);
