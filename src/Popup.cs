@@ -39,10 +39,10 @@ public class PopupMessage : MonoBehaviour
     Text heading;
     Text message;
 
-    public void Set(string he, string me)
+    public void Set(string headingText, string messageText)
     {
-        transform.Find("Heading").gameObject.GetComponent<Text>().text = he;
-        transform.Find("Message").gameObject.GetComponent<Text>().text = me;
+        transform.Find("Heading").gameObject.GetComponent<Text>().text = headingText;
+        transform.Find("Message").gameObject.GetComponent<Text>().text = messageText;
     }
     // Start is called before the first frame update
     void Start()
