@@ -165,7 +165,7 @@ namespace UnityEngine
             touching.Clear();
         }
 
-        internal static IEnumerable<Collider> Colliders() => Object.FindObjectsOfType<Collider>();
+        internal static Collider[] Colliders() => Object.FindObjectsOfType<Collider>();
 
         static bool Moves(Collider c) => c is CharacterController || c.attachedRigidbody != null;
 
@@ -269,7 +269,7 @@ namespace UnityEngine
         {
             foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
                 rb.Step(dt);
-            var colliders = Object.FindObjectsOfType<Collider>();
+            var colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
